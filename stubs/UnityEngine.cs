@@ -473,7 +473,7 @@ namespace UnityEngine
                     foreach (string line in File.Exists(FileName) ? File.ReadAllLines(FileName) : new string[0])
                     {
                         string[] words = line.Split('\t');
-                        values[words[0]] = words[1] == "f" ? float.Parse(words[2], CultureInfo.InvariantCulture) : int.Parse(words[2]);
+                        values[words[0]] = words[1] == "f" ? (object)float.Parse(words[2], CultureInfo.InvariantCulture) : int.Parse(words[2]);
                     }
                 }
                 return values;
