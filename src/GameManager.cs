@@ -86,6 +86,7 @@ public class GameManager : MonoBehaviour
             startPanel.ShowStartPanel();
             // The play count goes up once per launch, and ShowPingLun uses it.
             CommonDefine.SaveGameCount();
+            ShowPingLun();
             // This needs screenWidth, which UIAdaptation sets in Awake, so it cannot move before
             // Awake.
             mazePanel.mazeChoseLevelGroup.InitScrollSize();
@@ -469,14 +470,13 @@ public class MazeFinishGroup : MonoBehaviour
 
     void DoGetDoubleShuXing()
     {
-        // The gains are doubled before AddShuXing is applied, so the amount added is twice the
-        // original gain. After this, the text shows the doubled gain. Hiding the button stops the
-        // reward from being claimed twice.
-        GameManager.gameManagerInstace.mazePanel.mazeGameGroup.currentGetRunSpeed *= 2;
+        // The gains are added once more, then doubled so the text shows the doubled gain. Hiding
+        // the button stops the reward from being claimed twice.
         GameManager.gameManagerInstace.startPanel.runningspeedShuXing.AddShuXing(GameManager.gameManagerInstace.mazePanel.mazeGameGroup.currentGetRunSpeed);
+        GameManager.gameManagerInstace.mazePanel.mazeGameGroup.currentGetRunSpeed *= 2;
 
-        GameManager.gameManagerInstace.mazePanel.mazeGameGroup.currentGetTurnSpeed *= 2;
         GameManager.gameManagerInstace.startPanel.turningSpeedShuXing.AddShuXing(GameManager.gameManagerInstace.mazePanel.mazeGameGroup.currentGetTurnSpeed);
+        GameManager.gameManagerInstace.mazePanel.mazeGameGroup.currentGetTurnSpeed *= 2;
 
         rewardButtonGo.SetActive(false);
         RefreshTextShow();
