@@ -32,6 +32,7 @@ public static class MazeScene
         gameManager.gameCamera = Node("Main Camera", root).AddComponent<GameCamera>();
         gameManager.gameCamera.gameObject.AddComponent<Camera>();
         gameManager.gameCamera.follow_offset = new Vector3(0, 31, -15);
+        gameManager.gameCamera.move_speed = 20;
         gameManager.minMapCamera = Node("MinMapCamera", root).AddComponent<Camera>();
         gameManager.createdObjectHolderTra = Node("CreatedObjects", root).transform;
         gameManager.skinHolderTra = Node("SkinHolder", root).transform;

@@ -117,12 +117,12 @@ public class AdController  {
     }
 
     /// <summary>
-    /// If AdMob rewarded ads were set up, a second SDK is tried before reporting that no ad is
+    /// If CSJ rewarded ads were set up, that SDK is tried before reporting that no ad is
     /// available.
     /// </summary>
     public void DoNoAdmobRewardVedioAd()
     {
-        if (adDatas.ContainsKey(enSDKType.ADMOB) && adDatas[enSDKType.ADMOB].Contains(enAdType.Rewarded))
+        if (adDatas.ContainsKey(enSDKType.CSJ) && adDatas[enSDKType.CSJ].Contains(enAdType.Rewarded))
         {
             CSJiOSAdController.GetAdController().ShowRewardVideoAd(DoUserReward, doNoUserReward, DoNoRewardVedioAd);
             return;

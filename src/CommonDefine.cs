@@ -100,9 +100,8 @@ public class CommonDefine
         Dictionary<int, ShangPinData> data = new Dictionary<int, ShangPinData>();
 
         var configFile = Resources.Load("ShangPinConfigData") as TextAsset;
-        // Lines split only on "\r\n". A file saved with bare "\n" line endings arrives as one
-        // line, and a trailing line break leaves an empty last line that makes int.Parse throw.
-        string[] lines = configFile.text.Split(new string[] { "\r\n" }, StringSplitOptions.None);
+        // Lines split on "\r\n" or "\n"; empty lines, such as after a trailing line break, are skipped.
+        string[] lines = configFile.text.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
         foreach (var line in lines)
         {
             string[] words = line.Split(new string[] { CommonDefine.splitChar }, StringSplitOptions.None);

@@ -26,7 +26,7 @@ public class GameCamera : MonoBehaviour
 
             //把相机挪移到新的位置，相机位置一定要和战场保存一个相对的距离，不然跟随的角度就不正确了
             //同时增加一个线性插值计算，让相机看起来比较平滑
-            transform.position = Vector3.Lerp(transform.position, target_pos, Time.fixedDeltaTime * 20);
+            transform.position = Vector3.Lerp(transform.position, target_pos, Time.fixedDeltaTime * move_speed);
         }
     }
     public void InitCameraStartPanel()

@@ -87,11 +87,11 @@ public class GameManager : MonoBehaviour
             // The play count goes up once per launch, and ShowPingLun uses it.
             CommonDefine.SaveGameCount();
             ShowPingLun();
-            // This needs screenWidth, which UIAdaptation sets in Awake, so it cannot move before
-            // Awake.
-            mazePanel.mazeChoseLevelGroup.InitScrollSize();
-            SetCanvasMode();
         }
+        // Each scene sets up its own level list and canvas. This needs screenWidth, which
+        // UIAdaptation sets in Awake, so it cannot move before Awake.
+        mazePanel.mazeChoseLevelGroup.InitScrollSize();
+        SetCanvasMode();
     }
 
     // Update is called once per frame
@@ -133,12 +133,10 @@ public class GameManager : MonoBehaviour
         int childCount = holderTra.childCount;
         if (childCount > 0)
         {
-            // Each destruction takes child 0, and the count is taken before the loop starts.
-            // Destroy is deferred until the end of the frame, so the same child stays at index 0
-            // and only that one is destroyed repeatedly.
+            // Destroy is deferred until the end of the frame, so each child keeps its index.
             for (int i = 0; i < childCount; i++)
             {
-                Destroy(holderTra.GetChild(0).gameObject);
+                Destroy(holderTra.GetChild(i).gameObject);
             }
         }
     }

@@ -118,6 +118,15 @@ public class GameTests
         Assert.Empty(Activity.calls);
         AdController.adControllerInsta.InitAd(enSDKType.Sigmob, enAdType.Interstitial, "a", "b");
         Assert.Equal(new[] { "Sigmob 2 a b " }, Calls("InitAd"));
+
+        // AdMob has no ad and no other SDK has rewarded ads: no ad is reported.
+        AdController ads = new AdController();
+        ads.InitAd(enSDKType.ADMOB, enAdType.Rewarded, "a", "b");
+        bool noAd = false;
+        Activity.rewardVideoReply = "DoNotRewardVerify";
+        ads.ShowRewardBasedVideoAd(null, null, () => noAd = true);
+        ads.DoNoAdmobRewardVedioAd();
+        Assert.True(noAd);
     }
 
     [Fact]
@@ -136,6 +145,12 @@ public class GameTests
         Assert.Equal(1440, Game.screenWidth);
         Assert.Equal(1920, Game.screenHeight);
         Assert.Equal(1440, Game.mazePanel.mazeChoseLevelGroup.scrollRectTransform.sizeDelta.x);
+
+        // A scene loaded again in the same process sets up its own list and canvas.
+        MazeScene.Load();
+        PlayerLoop.RunFrame();
+        Assert.Equal(1440, Game.mazePanel.mazeChoseLevelGroup.scrollRectTransform.sizeDelta.x);
+        Assert.Equal(RenderMode.ScreenSpaceCamera, Game.canvas.renderMode);
     }
 
     [Fact]
@@ -341,6 +356,7 @@ public class GameTests
         Launch();
         Click("Start");
         Click("1");
+        new GameObject("Extra").transform.SetParent(Game.createdObjectHolderTra, false);
         Click("GameReturn");
         PlayerLoop.RunFrame();
 
