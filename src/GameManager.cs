@@ -120,9 +120,6 @@ public class GameManager : MonoBehaviour
             screenWidth = (9 * 120);
             screenHeight = ((9 * 120) * Screen.height) / Screen.width;
         }
-
-        float screenParam = (float)Screen.height / (float)Screen.width * (9 * 120) / (16 * 120);
-
     }
 
     /// <summary>
