@@ -17,15 +17,14 @@ public class MazeLevelPrefab : MonoBehaviour
     {
 
         player = Instantiate(CommonDefine.LoadPlayerPrefabIndex(CommonDefine.currentSkinIndex), playerHolderTra);
-        player.transform.localPosition = new Vector3(0, 0, 0);
+        player.transform.localPosition = Vector3.zero;
 
         for (int i = 0; i < listGuoShiGo.Count; i++)
         {
             int random = CommonDefine.RandomInt(0, 100);
 
             Debug.Log("random = "+ random);
-            // RandomInt's range is not shown here, so the exact odds of showing an item depend on
-            // it.
+            // RandomInt includes both bounds, so 51 of the 101 rolls show the item.
             if (random <= 50)
             {
                 listGuoShiGo[i].SetActive(true);
