@@ -150,7 +150,7 @@ public class CommonDefine
     {
         // The setting counts as on when the key is absent, so a fresh install starts with sound
         // on.
-        return !PlayerPrefs.HasKey(AudioKey) || PlayerPrefs.GetInt(AudioKey) == 1 ? true : false;
+        return !PlayerPrefs.HasKey(AudioKey) || PlayerPrefs.GetInt(AudioKey) == 1;
     }
 
     public static void SaveAudio(bool isOpen)
@@ -161,7 +161,7 @@ public class CommonDefine
 
     public static bool IsOpenMusic()
     {
-        return !PlayerPrefs.HasKey(MusicKey) || PlayerPrefs.GetInt(MusicKey) == 1 ? true : false;
+        return !PlayerPrefs.HasKey(MusicKey) || PlayerPrefs.GetInt(MusicKey) == 1;
     }
     public static void SaveMusic(bool isOpen)
     {
@@ -171,7 +171,7 @@ public class CommonDefine
 
     public static bool IsOpenVibrate()
     {
-        return !PlayerPrefs.HasKey(VibrateKey) || PlayerPrefs.GetInt(VibrateKey) == 1 ? true : false;
+        return !PlayerPrefs.HasKey(VibrateKey) || PlayerPrefs.GetInt(VibrateKey) == 1;
     }
     public static void SaveVibrate(bool isOpen)
     {
